@@ -257,8 +257,10 @@ public class Game : MonoBehaviour
             AudioSource.PlayClipAtPoint(a, Camera.main.transform.position, 0.1F);
             soundcrashed=true;
         }
-         // Crashes show the banner even when "no_ads" is bought, as no flag is checked here.
-         uiRoot.GetComponent<AdMobBannerInterstitial>().ShowBanner();
+        if (PlayerPrefs.GetInt("no_ads", 0) != 1)
+        {
+            uiRoot.GetComponent<AdMobBannerInterstitial>().ShowBanner();
+        }
         crashed = true;
         setTimer = true;
         restartLevel = true;
