@@ -161,8 +161,8 @@ public class Game : MonoBehaviour
             }
         }
         // Set by the parking spot each frame; NextLevel runs again every frame while it stays
-        // true, with its sound guarded.
-        if (carParked)
+        // true, with its sound guarded, unless the level was already lost.
+        if (carParked && !crashed && !outOfTime)
         {
             NextLevel();
         }

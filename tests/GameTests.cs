@@ -204,6 +204,8 @@ public class GameTests : IDisposable
         Assert.Contains("AdMob: banner shown", printed.ToString());
         Assert.Equal(("Failed!", "Play Again"), (Text("lblCompleted"), Text("_Action Label")));
         AssertBrakesHeld();
+        Park();
+        Assert.Equal(("Failed!", 0), (Text("lblCompleted"), PlayerPrefs.GetInt("Level 1_completed", 0)));
         GameObject root = GameObject.Find("UI Root");
         Click("_Action");
         Assert.NotSame(root, GameObject.Find("UI Root"));
@@ -221,6 +223,8 @@ public class GameTests : IDisposable
         Engine.Run(1.2f);
         Assert.Equal(("Out of time!", "Play Again"), (Text("lblCompleted"), Text("_Action Label")));
         AssertBrakesHeld();
+        Park();
+        Assert.Equal("Out of time!", Text("lblCompleted"));
     }
 
     [Fact]
