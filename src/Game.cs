@@ -186,8 +186,7 @@ public class Game : MonoBehaviour
         // When timeLeft reaches exactly 0 the label is no longer updated and keeps its last text.
         if (timeLeft != 0)
         {
-            string time = FormatTime();
-            lblTime.text = time;
+            lblTime.text = FormatTime();
         }
 
         // Result panel buttons are polled only after the level has ended.
@@ -326,7 +325,7 @@ public class Game : MonoBehaviour
         else
         {
             
-            MadLevelManager.MadLevel.LoadLevelByName("Level Select");
+            MadLevel.LoadLevelByName("Level Select");
         }
     }
 
