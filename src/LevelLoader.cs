@@ -93,19 +93,19 @@ public class LevelLoader : MonoBehaviour
 
         
         // The car spawns unrotated; the level's yaw is applied after parenting the icons.
-        GameObject playerCarx = (GameObject)Instantiate(selectedCar, l.carInstantiatePoint.position, Quaternion.identity);
+        GameObject playerCarObject = (GameObject)Instantiate(selectedCar, l.carInstantiatePoint.position, Quaternion.identity);
 
 
         KGFMapSystem kgfmap=GameObject.FindWithTag("minimap").GetComponent<KGFMapSystem>();
-        kgfmap.SetTarget(playerCarx);
+        kgfmap.SetTarget(playerCarObject);
 
         var parkZone = GameObject.FindGameObjectWithTag("parkingSpot");
 
-        var playerIcon = (GameObject) Instantiate(playerIconPrefab, playerCarx.transform.position,Quaternion.identity);
+        var playerIcon = (GameObject) Instantiate(playerIconPrefab, playerCarObject.transform.position,Quaternion.identity);
         parkingSpotIcon = (GameObject)Instantiate(parkingSpotIconPrefab, parkZone.transform.position, Quaternion.identity);
         
         // Change the parent of the players icon
-        playerIcon.transform.parent = playerCarx.transform;
+        playerIcon.transform.parent = playerCarObject.transform;
 
         // Change the parent of the parking icon
         parkingSpotIcon.transform.parent = parkZone.transform;
@@ -114,15 +114,15 @@ public class LevelLoader : MonoBehaviour
         
         // Prefabs may be saved inactive; the car must be active before the camera and controls use
         // it.
-        if (!playerCarx.activeSelf)
+        if (!playerCarObject.activeSelf)
         {
-            playerCarx.SetActive(true);
+            playerCarObject.SetActive(true);
         }
-        playerCarx.transform.Rotate(0, carRotate, 0, Space.Self);
+        playerCarObject.transform.Rotate(0, carRotate, 0, Space.Self);
 
-        Camera.main.GetComponent<CarCameras>().target = playerCarx.transform;
-        Camera.main.GetComponent<CarCameras>().mtarget = playerCarx.transform;
-        playerCarx.GetComponent<CarDynamics>().controller = controller;
+        Camera.main.GetComponent<CarCameras>().target = playerCarObject.transform;
+        Camera.main.GetComponent<CarCameras>().mtarget = playerCarObject.transform;
+        playerCarObject.GetComponent<CarDynamics>().controller = controller;
 
         if (!l.night)
         {
@@ -141,8 +141,6 @@ public class LevelLoader : MonoBehaviour
         else
         {
             //delete light map
-            LightmapData[] lights = LightmapSettings.lightmaps;
-
             // Clearing lightmaps removes the baked daylight on night levels.
             LightmapSettings.lightmaps = new LightmapData[0];
 
@@ -168,7 +166,7 @@ public class LevelLoader : MonoBehaviour
         }
         
         // Children tagged "Deatach" release their own children so those stop following the car.
-        foreach (Transform t in playerCarx.transform)
+        foreach (Transform t in playerCarObject.transform)
         {
             if (t.tag == "Deatach")
             {
@@ -176,7 +174,7 @@ public class LevelLoader : MonoBehaviour
             }
         }
 
-        train = playerCarx.GetComponent<Drivetrain>();
+        train = playerCarObject.GetComponent<Drivetrain>();
     }
 
     /// <summary>
