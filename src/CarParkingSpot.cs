@@ -21,8 +21,8 @@ public class CarParkingSpot : MonoBehaviour
 
             // Counts every "carsensor" object in the scene whose position lies inside this
             // collider's bounds.
-            GameObject[] sensorsInZone = GameObject.FindGameObjectsWithTag("carsensor");
-            foreach (GameObject sensor in sensorsInZone)
+            GameObject[] sensors = GameObject.FindGameObjectsWithTag("carsensor");
+            foreach (GameObject sensor in sensors)
             {
                 if (bounds.Contains(sensor.transform.position))
                     counter++;

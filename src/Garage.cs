@@ -23,8 +23,8 @@ public class Garage : MonoBehaviour
             {
                 Bounds bounds = this.gameObject.collider.bounds;
 
-                GameObject[] sensorsInZone = GameObject.FindGameObjectsWithTag("carsensor");
-                foreach (GameObject sensor in sensorsInZone)
+                GameObject[] sensors = GameObject.FindGameObjectsWithTag("carsensor");
+                foreach (GameObject sensor in sensors)
                 {
                     if (bounds.Contains(sensor.transform.position))
                         counter++;

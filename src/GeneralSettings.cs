@@ -19,45 +19,45 @@ public class GeneralSettings : MonoBehaviour
         
         // Compared against the SystemLanguage enum name; any language not listed below falls back
         // to English.
-        string Sl = Application.systemLanguage.ToString();
+        string systemLanguage = Application.systemLanguage.ToString();
 
-        if (Sl=="Turkish")
+        if (systemLanguage=="Turkish")
         {
             ReadXML(LanguageFolder+"Turkish");
         }
-        else if (Sl == "Chinese")
+        else if (systemLanguage == "Chinese")
         {
             ReadXML(LanguageFolder+"Chinese");
         }
-        else if (Sl == "French")
+        else if (systemLanguage == "French")
         {
             ReadXML(LanguageFolder+"French");
         }
-        else if (Sl == "German")
+        else if (systemLanguage == "German")
         {
             ReadXML(LanguageFolder+"German");
         }
-        else if (Sl == "Hindi")
+        else if (systemLanguage == "Hindi")
         {
             ReadXML(LanguageFolder + "Hindi");
         }
-        else if (Sl == "Indonesian")
+        else if (systemLanguage == "Indonesian")
         {
             ReadXML(LanguageFolder + "Indonesian");
         }
-        else if (Sl == "Portuguese")
+        else if (systemLanguage == "Portuguese")
         {
             ReadXML(LanguageFolder + "Portuguese");
         }
-        else if (Sl == "Russian")
+        else if (systemLanguage == "Russian")
         {
             ReadXML(LanguageFolder + "Russian");
         }
-        else if (Sl == "Spanish")
+        else if (systemLanguage == "Spanish")
         {
             ReadXML(LanguageFolder + "Spanish");
         }
-        else if (Sl == "Swedish")
+        else if (systemLanguage == "Swedish")
         {
             ReadXML(LanguageFolder + "Swedish");
         }

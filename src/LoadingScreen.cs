@@ -12,7 +12,7 @@ public class LoadingScreen : MonoBehaviour
     void Start()
     {
 
-        // Only the gameplay scene shows the overlay on entry, hiding it again after one second of
+        // Only the gameplay scene shows the overlay on entry, hiding madLevelRoot again after one second of
         // scaled time.
         if (Application.loadedLevelName == "Level1")
         {
@@ -46,10 +46,10 @@ public class LoadingScreen : MonoBehaviour
     /// </summary>
     public void LoadScene(string sceneName)
     {
-        GameObject it=GameObject.Find("Mad Level Root");
-        if (it!=null)
+        GameObject madLevelRoot=GameObject.Find("Mad Level Root");
+        if (madLevelRoot!=null)
         {
-            it.SetActive(false);
+            madLevelRoot.SetActive(false);
         }
         
         loadingObject.SetActive(true);
@@ -58,10 +58,10 @@ public class LoadingScreen : MonoBehaviour
 
     public void LoadScene(int scene)
     {
-        GameObject it=GameObject.Find("Mad Level Root");
-        if (it!=null)
+        GameObject madLevelRoot=GameObject.Find("Mad Level Root");
+        if (madLevelRoot!=null)
         {
-            it.SetActive(false);
+            madLevelRoot.SetActive(false);
         }
         loadingObject.SetActive(true);
         async = Application.LoadLevelAsync(scene);
