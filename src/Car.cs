@@ -25,8 +25,8 @@ public class Car : MonoBehaviour
         }
     }
     /// <summary>
-    /// Crasehd is another player failing method.
-    /// Whenever the player has a accident.
+    /// Crashed is another player failing method.
+    /// Whenever the player has an accident.
     /// </summary>
     public void Crashed()
     {

@@ -1,5 +1,5 @@
-// One short test a job of ../shared/DESIGN.md, through the scripts as the example's scenes join them,
-// then the branches that the jobs rest on. The engine stand-in is static, so tests run one at a time.
+// One short test for each thing the game does, through the scripts as the example's scenes join them,
+// then the branches that these rest on. The engine stand-in is static, so tests run one at a time.
 using System;
 using System.Globalization;
 using System.IO;
