@@ -1,4 +1,4 @@
-// The start: plays the game through from _FirstScene with the real scripts. Scenes does the engine's
+// Plays the game through from _FirstScene with the real scripts. Scenes does the engine's
 // part; here the player's: taps as NGUI's OnClick or the buttons' public methods, physics as
 // SendMessage and moving the car. Each step prints what the screen shows.
 using System;
