@@ -12,7 +12,7 @@ public class LoadingScreen : MonoBehaviour
     void Start()
     {
 
-        // Only the gameplay scene shows the overlay on entry, hiding madLevelRoot again after one second of
+        // Only the gameplay scene shows the overlay on entry, hiding it again after one second of
         // scaled time.
         if (Application.loadedLevelName == "Level1")
         {
